@@ -1,7 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 
-public class ButtonController : MonoBehaviour {
+public class ButtonController : MonoBehaviour, IPointerEnterHandler {
 	private Text text;
 	public int levelID;
 	// Use this for initialization
@@ -42,7 +43,7 @@ public class ButtonController : MonoBehaviour {
 		Cursor.lockState = CursorLockMode.None; //Affichage du curseur dans le menu
 	}
 
-	void OnPointerEnter() {
+	public void OnPointerEnter(PointerEventData eventData) {
 		text.color = Color.red;
 	}
 
