@@ -14,10 +14,7 @@ public static class Program {
 	static GameObject hovered;
 
 	public static void Main() {
-		Scenes.Register();
-		Application.LoadLevel("Menu");
-		Engine.Frame(dt);
-		Engine.Frame(dt);
+		Start("Menu");
 		string line;
 		while (!Engine.quitRequested && (line = Console.ReadLine()) != null) {
 			string[] words = line.Trim().Split(' ', 2);
@@ -26,7 +23,15 @@ public static class Program {
 		}
 	}
 
-	static bool Run(string command, string arg) {
+	// Loads the scene and plays its first frame.
+	public static void Start(string scene) {
+		Scenes.Register();
+		Application.LoadLevel(scene);
+		Engine.Frame(dt);
+		Engine.Frame(dt);
+	}
+
+	public static bool Run(string command, string arg) {
 		GameObject o = GameObject.Find(arg);
 		int space = arg.LastIndexOf(' ');
 		if (command is "press" or "hold" or "release" && !buttons.Contains(arg)

@@ -82,27 +82,26 @@ public static class Scenes {
 		explosion.AddComponent<ParticleSystem>();
 		explosion.AddComponent<ParticleScript>();
 		GameObject hole = Make("BulletHole");
-		GameObject bullet = Make("Bullet", null, "Untagged", 8);
+		GameObject bullet = Make("Bullet", null, "bullet", 8);
 		bullet.AddComponent<Rigidbody>();
-		bullet.AddComponent<Collider>().size = new Vector3(1.2f, 1.2f, 1.2f);
+		bullet.AddComponent<Collider>().size = new Vector3(0.4f, 0.4f, 0.4f);
 		Bullet b = bullet.AddComponent<Bullet>();
 		b.light = Make("Light", bullet.transform);
 		b.bulletHole = hole;
 		b.explosion = explosion;
 		GameObject soldier = Soldier("Soldier", "soldier", 9, "red", bullet, explosion, m);
-		soldier.GetComponent<Collider>().size = new Vector3(1, 2, 1);
 		soldier.AddComponent<NavMeshAgent>();
 		soldier.AddComponent<IAScript>().sightRange = 25;
 		foreach (GameObject prefab in new[] { explosion, hole, bullet, soldier }) Engine.MakePrefab(prefab);
 
 		// The camera comes first, so that its direction reaches the player before the player moves.
-		CameraController cam = Make("Camera", null, "MainCamera", 0, 0, 2.5f, -9.95f).AddComponent<CameraController>();
+		CameraController cam = Make("Camera", null, "MainCamera", 0, 0, 3.5f, -9.95f).AddComponent<CameraController>();
 		GameObject player = Soldier("Player", "player", 12, "white", bullet, explosion, m);
 		PlayerController pc = player.AddComponent<PlayerController>();
 		pc.speed = 1000;
 		pc.explosion = explosion;
 		cam.player = player;
-		cam.viewTarget = Make("ViewTarget", player.transform, "Untagged", 0, 0, 1, 0);
+		cam.viewTarget = Make("ViewTarget", player.transform, "Untagged", 0, 0, 2, 0);
 
 		Base("NeutralBase", "neutral", 20, soldier, m);
 		Base("RedBase", "red", 60, soldier, m);
@@ -122,7 +121,7 @@ public static class Scenes {
 	static GameObject Soldier(string name, string tag, int layer, string faction, GameObject bullet, GameObject explosion, Material[] m) {
 		GameObject s = Make(name, null, tag, layer, 0, 0.5f, 0);
 		s.AddComponent<Rigidbody>();
-		s.AddComponent<Collider>();
+		s.AddComponent<Collider>().size = new Vector3(2, 2, 2);
 		s.AddComponent<AudioSource>();
 		Faction(s, faction, m);
 		SoldierScript ss = s.AddComponent<SoldierScript>();

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -23,5 +24,24 @@ public class BaseTests {
 		Assert.Equal("white", b.GetComponent<FactionObject>().getFactionName());
 		for (int i = 0; i < 10; i++) Engine.Frame(0.02f);
 		Assert.Equal("red", b.GetComponent<FactionObject>().getFactionName());
+	}
+
+	[Fact]
+	public void PlayerCaptureShowsPercentDecaysWhenLeftAndSetsMaterial() {
+		GameObject player = Play.Valley();
+		GameObject b = GameObject.Find("NeutralBase");
+		BaseController bc = b.GetComponent<BaseController>();
+		player.transform.position = new Vector3(0, 0.5f, 20);
+		Play.Wait(1.5f);
+		Assert.Equal("Capturing: 50 %", bc.text.text);
+		player.transform.position = new Vector3(0, 0.5f, 0);
+		Play.Wait(2.1f);
+		Assert.Equal("", bc.text.text);
+		player.transform.position = new Vector3(0, 0.5f, 20);
+		Play.Wait(2.9f);
+		Assert.Equal("neutral", b.GetComponent<FactionObject>().getFactionName());
+		Play.Wait(0.2f);
+		Assert.Equal("white", b.GetComponent<FactionObject>().getFactionName());
+		Assert.Equal("white", b.transform.Cast<Transform>().First().GetComponent<Renderer>().material.name);
 	}
 }
