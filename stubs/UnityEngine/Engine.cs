@@ -71,7 +71,6 @@ namespace UnityEngine {
 				foreach (GameObject o in objects.ToList()) DestroyNow(o);
 				destroys.Clear();
 				Application.loadedLevelName = levelToLoad;
-				levelToLoad = null;
 				build();
 			}
 			levelToLoad = null;
