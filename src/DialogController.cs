@@ -62,11 +62,11 @@ public class DialogController : MonoBehaviour {
 	/// </summary>
 	/// <param name="whichDialog">Le dialogue à démarrer, 'dialogbegin', 'dialogwin', 'dialoglose</param>
 	public void startDialog(string whichDialog){
-		if(whichDialog == "dialogbegin" && beginText != null){
+		if(whichDialog == "dialogbegin" && beginText != null && beginText.Length > 0){
 			startDialog(beginText);
 			currentArrayName = whichDialog;
 			gc.pauseGame();
-		} else if(whichDialog == "dialogwin" && winText != null) {
+		} else if(whichDialog == "dialogwin" && winText != null && winText.Length > 0) {
 			startDialog(winText);
 			currentArrayName = whichDialog;
 			gc.pauseGame();

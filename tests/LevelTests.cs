@@ -22,6 +22,11 @@ public class LevelTests {
 		Assert.Null(Line("dialogbegin"));
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().getGameRunning());
+		Application.LoadLevel("Valley");
+		Engine.Frame(0.02f);
+		foreach (GameObject line in GameObject.FindGameObjectsWithTag("dialogbegin")) line.tag = "Untagged";
+		Engine.Frame(0.02f);
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
