@@ -19,6 +19,8 @@ public class SoldierScript : MonoBehaviour
 
 	private string fn = string.Empty;
 
+	private bool exploded;
+
 	void Start()
 	{
 		fn = GetComponent<FactionObject>().getFactionName();
@@ -37,6 +39,9 @@ public class SoldierScript : MonoBehaviour
 	
 	private void explode()
 	{
+		// A soldier killed by loseLife still has life 0 in this frame's Update: it explodes once.
+		if (exploded) return;
+		exploded = true;
 		Instantiate(explosion, transform.position, Quaternion.identity);
 		
 		Destroy(gameObject);

@@ -30,7 +30,7 @@ public class SoldierTests {
 		soldier.GetComponent<SoldierScript>().loseLife(45);
 		Play.Wait(0.02f);
 		Assert.True(!soldier);
-		Assert.NotNull(GameObject.Find("Explosion"));
+		Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), o => o.name == "Explosion");
 		Play.Wait(1.1f);
 		Assert.Null(GameObject.Find("Explosion"));
 		GameObject particles = new GameObject("Particles");
