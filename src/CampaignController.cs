@@ -31,8 +31,7 @@ public class CampaignController : MonoBehaviour {
 				} else if( id == 0 ){ //Si c'est le bouton "Continuer"
 					child.gameObject.SetActive(true); //On l'affiche
 				} else if(id == -1) { //Si c'est le bouton du label affichant le niveau de la campagne
-					// This label is hidden here while its text is still updated.
-					child.gameObject.SetActive(false);
+					child.gameObject.SetActive(true);
 					bc.setTxt(levelUnlocked.ToString()); //On affiche le niveau auquel le joueur est arrivé
 				}
 			}

@@ -190,6 +190,7 @@ public class GameController : MonoBehaviour
 	public void quitLevel() {
 		// Cursor state is set after the load call, which takes effect after this frame.
 		Application.LoadLevel("Menu"); 
+		Time.timeScale = 1f; //Un dialogue a pu mettre le jeu en pause
 		Cursor.lockState = CursorLockMode.None;
 		Cursor.visible = true;
 	}

@@ -32,7 +32,7 @@ public class MenuTests {
 		Program.Run("click", "Campaign");
 		Assert.True(Interactable("Level2"));
 		Assert.NotNull(GameObject.Find("Continue"));
-		Assert.Null(GameObject.Find("Label"));
+		Assert.NotNull(GameObject.Find("Label"));
 		Transform label = GameObject.Find("CampaignPanel").transform.Cast<Transform>().First(t => t.name == "Label");
 		Assert.Equal("1", label.Cast<Transform>().First().GetComponent<Text>().text);
 	}
