@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -32,9 +31,7 @@ public class MenuTests {
 		Program.Run("click", "Campaign");
 		Assert.True(Interactable("Level2"));
 		Assert.NotNull(GameObject.Find("Continue"));
-		Assert.NotNull(GameObject.Find("Label"));
-		Transform label = GameObject.Find("CampaignPanel").transform.Cast<Transform>().First(t => t.name == "Label");
-		Assert.Equal("1", label.Cast<Transform>().First().GetComponent<Text>().text);
+		Assert.Equal("1", GameObject.Find("LabelText").GetComponent<Text>().text);
 	}
 
 	[Fact]
