@@ -6,13 +6,8 @@ public class Hover : MonoBehaviour {
 	public bool fly;
 	private Vector3 toffset = new Vector3 (0f, -0.3f, 0f);
 
-	public Hover() {
-		force = new Vector3 (0f, 0f, 0f);
-		movement = new Vector3 (0f, 0f, 0f);
-	}
-
-	private Vector3 force;
-	private Vector3 movement;
+	private Vector3 force = new Vector3 (0f, 0f, 0f);
+	private Vector3 movement = new Vector3 (0f, 0f, 0f);
 
 	void FixedUpdate () {
 		// Only layer 11 counts as ground.
