@@ -68,7 +68,6 @@ public class CameraController : MonoBehaviour {
 			// Must run after the orbit position is set and before LookAt, so the pulled-in
 			// position is the one aimed from.
 			CompensateForWalls(); //Bougé la caméra si obstacle entre la cible et elle.
-			Transform player = p.gameObject.transform;
 
 			transform.LookAt(viewTarget.transform); //On centre la caméra sur la cible
 			p.setRotationFromCam(r);
@@ -100,8 +99,6 @@ public class CameraController : MonoBehaviour {
 		if (Physics.Raycast(r, out hit, 1000.0f, mask))
 		{
 			Vector3 point = transform.position + transform.forward * hit.distance;
-			 
-			(point - p.gameObject.transform.position).Normalize();
 			p.calculShootRayPos(point); //Envoyé au joueur
 		}
 	}

@@ -159,9 +159,6 @@ public class IAScript : MonoBehaviour {
 	private void moveToTarget(){
 		if(this.target != null){
 			this.transform.forward = target.transform.position - this.transform.position;
-			// This normalizes a copy, not the transform; the forward assignment above is already
-			// unit length.
-			this.transform.forward.Normalize();
 			GetComponent<UnityEngine.NavMeshAgent>().SetDestination(target.transform.position);
 		}
 	}

@@ -49,7 +49,7 @@ public class PlayerController : MonoBehaviour {
 
 			float moveVertical = Input.GetAxis("Vertical");
 
-			movement = new Vector3((float)moveHorizontal, 0.0f, (float)moveVertical);
+			movement = new Vector3(moveHorizontal, 0.0f, moveVertical);
 
 
 			// onutiliseplus le mouvement ici pour que le perso tourne tjs de la même facon
