@@ -43,14 +43,14 @@ public class IAScript : MonoBehaviour {
 		// Refreshed each frame because a FactionObject's faction can be changed at runtime.
 		this.fn = GetComponent<FactionObject>().getFactionName();
 		updateTarget(); //On choisi la cible
-		bool target = this.targetOnSight(); //Vrai si la cible entre son champ de vision
-		if(target) {
+		bool targetInSight = this.targetOnSight(); //Vrai si la cible entre son champ de vision
+		if(targetInSight) {
 			inMovement = true;
 		}
 		if(this.target != null && inMovement) {
 			moveToTarget(); //On avance vers la cible si une cible est disponible et que l'IA est en mouvement
 		}
-		if(target && inMovement && currentBehaviour == "firing") { //Si on tire, et que la cible est sur son champ de vision et qu'on peut avancer
+		if(targetInSight && inMovement && currentBehaviour == "firing") { //Si on tire, et que la cible est sur son champ de vision et qu'on peut avancer
 			SoldierScript s = GetComponent<SoldierScript>();
 			s.fire(this.transform.forward); //On tire
 		}
@@ -64,11 +64,11 @@ public class IAScript : MonoBehaviour {
 		// soldier.
 		float min = -1;
 		//On cherche un soldat ennemi
-		GameObject target = findNearestObject(ref min, "soldier");
+		GameObject nearestSoldier = findNearestObject(ref min, "soldier");
 		//On cherche le joueur ennemi
 		GameObject p = findNearestObject(ref min, "player");
 		//Si le joueur semble plus proche que le soldat, on reprend le joueur
-		this.target = target;
+		this.target = nearestSoldier;
 
 		if (p != null) {
 			this.target = p;
@@ -80,12 +80,12 @@ public class IAScript : MonoBehaviour {
 
 		//Si base ennemie plus proche de 5 unité que la cible, on choisi la base
 		float min2 = -1;
-		GameObject bases = findNearestObject(ref min2, "base");
-		if(bases != null) {
+		GameObject nearestBase = findNearestObject(ref min2, "base");
+		if(nearestBase != null) {
 			// A base wins when there is no combat target or it is more than 5 units nearer than
 			// that target.
 			if(this.target == null || min-min2 > 5) {
-				this.target = bases;
+				this.target = nearestBase;
 				this.currentBehaviour = "capturing";
 				GetComponent<UnityEngine.NavMeshAgent> ().stoppingDistance = 1;
 			}
@@ -122,7 +122,7 @@ public class IAScript : MonoBehaviour {
 			return false;
 		}
 		float distWithoutEnemyMask = float.PositiveInfinity; //Variables pour comparer les distances avec ou sans masque au rayon
-		float distWitEnemyMask = float.PositiveInfinity;
+		float distWithEnemyMask = float.PositiveInfinity;
 		int mask = 1 << 11; //reste le mask du sol
 		Vector3 pos = target.transform.position - this.transform.position; //Position de la cible
 		pos.Normalize();
@@ -140,13 +140,13 @@ public class IAScript : MonoBehaviour {
 		
 		if(Physics.Raycast(r, out hit, sightRange, mask))
 		{
-			distWitEnemyMask = hit.distance;
+			distWithEnemyMask = hit.distance;
 			hitSoldier = true;
 		}
 		
 		// True only if a body lies within sightRange and before any ground hit; the body need not
 		// be the target itself.
-		if(distWitEnemyMask < distWithoutEnemyMask) { //Si on a bien eu une collision sur le rayon avec, et que c'est plus proche de l'ennemi que sans avoir pris le mask
+		if(distWithEnemyMask < distWithoutEnemyMask) { //Si on a bien eu une collision sur le rayon avec, et que c'est plus proche de l'ennemi que sans avoir pris le mask
 			if(hitSoldier) {
 				return true;
 			}
